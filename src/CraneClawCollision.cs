@@ -80,8 +80,9 @@ public class CraneClawCollision : MonoBehaviour
 
 	IEnumerator CallLevelSuccess()
 	{
-		// Writes 6 directly, without comparing it to the stored value.
-		PlayerPrefs.SetInt("UnlockedLevel",6);
+		// Progress only rises, as in GameManager.LevelSuccess.
+		if(PlayerPrefs.GetInt("UnlockedLevel") < 6)
+			PlayerPrefs.SetInt("UnlockedLevel",6);
 		yield return new WaitForSeconds(2);
 
 		GameObject.Find("GameManager").GetComponent<ShipGameManager> ().ShowLevelSuccess ();
