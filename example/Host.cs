@@ -44,9 +44,13 @@ public static partial class Host
 		return Engine.objects.Where(o => o.name == parts[0]).OrderBy(o => !o.activeInHierarchy).ElementAtOrDefault(n - 1);
 	}
 
-	static void Frames(double seconds)
+	static void Frames(double seconds, Action eachFrame = null)
 	{
-		for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++) Engine.Step();
+		for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++)
+		{
+			if (eachFrame != null) eachFrame();
+			Engine.Step();
+		}
 	}
 
 	public static void Run(string line)
@@ -79,12 +83,7 @@ public static partial class Host
 		else if (w[0] == "touch") target.SendMessage("OnCollisionEnter", new Collision(other));
 		else if (w[0] == "enter") target.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
 		else if (w[0] == "exit") target.SendMessage("OnTriggerExit", other.GetComponent<Collider>());
-		else
-			for (int i = 0; i < Math.Round(double.Parse(w[3]) / Time.deltaTime); i++)
-			{
-				target.SendMessage("OnTriggerStay", other.GetComponent<Collider>());
-				Engine.Step();
-			}
+		else Frames(double.Parse(w[3]), () => target.SendMessage("OnTriggerStay", other.GetComponent<Collider>()));
 		Engine.LoadPending();
 	}
 
