@@ -65,12 +65,12 @@ public class CraneClawCollision : MonoBehaviour
 			} else {
 				container.transform.position = new Vector3 (-1881.64f, 5.1f, 22.4f);
 				container.transform.eulerAngles = new Vector3 (-90, -89.1601f, 0);
-				Parent.GetComponent<CraneMovement> ().moveRight = false;
-				Parent.GetComponent<CraneMovement> ().moveLeft = false;
-				Parent.GetComponent<CraneMovement> ().turnLeft = false;
-				Parent.GetComponent<CraneMovement> ().turnRight = false;
-				Parent.GetComponent<CraneMovement> ().clawup = false;
-				Parent.GetComponent<CraneMovement> ().clawdown = false;
+				Parent.moveRight = false;
+				Parent.moveLeft = false;
+				Parent.turnLeft = false;
+				Parent.turnRight = false;
+				Parent.clawup = false;
+				Parent.clawdown = false;
 				StartCoroutine("CallLevelSuccess");
 			}
 

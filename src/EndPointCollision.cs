@@ -81,8 +81,7 @@ public class EndPointCollision : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(time);
 		//make first man appear
-		GameObject Man1 =null;
-		Man1 = Instantiate(Resources.Load(manObject)) as GameObject;
+		GameObject Man1 = Instantiate(Resources.Load(manObject)) as GameObject;
 		MAN = Man1;
 		Man1.transform.position = GM.Bus.transform.GetChild(1).position;
 		Man1.transform.rotation = GM.Bus.transform.GetChild(1).rotation;
