@@ -8,7 +8,7 @@ using static GameManager;
 // The engine stand-in's state is static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job played from the start's own scenes, as the player would; then the rules the jobs rest on.
+// Each part of the game played from the start's own scenes, as the player would; then the rules it rests on.
 public class GameTests
 {
 	public GameTests() { PlayerPrefs.DeleteAll(); }
@@ -44,7 +44,7 @@ public class GameTests
 	static bool Interactable(int level) { return C<Button>("Level" + level).interactable && !O("Level" + level).transform.GetChild(0).gameObject.activeSelf; }
 
 	[Fact]
-	public void J1_LevelSelectionOpensUnlockedLevels()
+	public void LevelSelectionOpensUnlockedLevels()
 	{
 		PlayerPrefs.SetInt("UnlockedLevel", 3);
 		string output = Play("load LevelSelection");
@@ -56,7 +56,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_ChoosingALevelLoadsItsScene()
+	public void ChoosingALevelLoadsItsScene()
 	{
 		PlayerPrefs.SetInt("Sound", 1);
 		Play("load LevelSelection");
@@ -72,7 +72,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_BackLoadsBuildIndexZeroWithTheTapOnlyWhenSoundIsOn()
+	public void BackLoadsBuildIndexZeroWithTheTapOnlyWhenSoundIsOn()
 	{
 		Play("load LevelSelection");
 		AudioSource tap = C<AudioSource>("BtnTap");
@@ -84,7 +84,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_EachDrivingLevelIsSetUp()
+	public void EachDrivingLevelIsSetUp()
 	{
 		foreach (var (n, vehicle, map) in new[] { (1, "Car1", "MapCity1"), (2, "Car2", "MapCity1"), (3, "Car3", "MapCity1"), (4, "Truck", "MapCity1"), (7, "Car1", "MapCity2"), (8, "Truck", "MapCity2"), (10, "Car2", "MapCity1") })
 		{
@@ -108,7 +108,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_TimeUpFailsTheTimedLevel()
+	public void TimeUpFailsTheTimedLevel()
 	{
 		Level(2);
 		Play("wait 29");
@@ -119,7 +119,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_TheLastStopShowsTheEndPoint()
+	public void TheLastStopShowsTheEndPoint()
 	{
 		Level(1);
 		Play("click GameManager StopDone");
@@ -130,7 +130,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_DamageDownToZeroCrashesTheBus()
+	public void DamageDownToZeroCrashesTheBus()
 	{
 		Level(1);
 		Play("click GameManager ShowTrafficText 40");
@@ -144,7 +144,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_ParkingEndsTheLevel()
+	public void ParkingEndsTheLevel()
 	{
 		Level(1);
 		Play("click GameManager StopDone", "click GameManager StopDone", "enter EndPoint Car1", "stay EndPoint Car1 1");
@@ -168,7 +168,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_Level7DrivesThreeCarsInTurn()
+	public void Level7DrivesThreeCarsInTurn()
 	{
 		Level(7);
 		Park("Car1");
@@ -184,7 +184,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_EngineStartShowsTheGame()
+	public void EngineStartShowsTheGame()
 	{
 		Level(1);
 		Play("click GameManager EngineStarted");
@@ -195,7 +195,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_LightsToggle()
+	public void LightsToggle()
 	{
 		Level(1);
 		Play("click GameManager lightActions");
@@ -207,7 +207,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_ReverseBeepOnAndOff()
+	public void ReverseBeepOnAndOff()
 	{
 		Level(1);
 		Play("click GameManager PlayReverseSound");
@@ -217,7 +217,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J13_CameraSwitchesTarget()
+	public void CameraSwitchesTarget()
 	{
 		Level(1);
 		Play("click GameManager ChangeCamTarget");
@@ -227,7 +227,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_IntroThenBriefingSlidesAway()
+	public void IntroThenBriefingSlidesAway()
 	{
 		Level(1);
 		Play("click GameManager StartAnimationDone");
@@ -241,7 +241,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_CraneMovesWithinItsLimits()
+	public void CraneMovesWithinItsLimits()
 	{
 		Play("load CraneScene", "key I 110");
 		Assert.InRange(O("Crane").transform.localPosition.z, 130, 130.31f);
@@ -264,7 +264,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J16_TwoContainersSetDownEndTheCraneLevel()
+	public void TwoContainersSetDownEndTheCraneLevel()
 	{
 		Play("load CraneScene", "touch Claw Right", "key D 5");
 		Assert.False(Crane.canMoveRight || On("TurnRightBtn"));
